@@ -1,0 +1,297 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Plain singleton keeping at most one open panel per PanelType, mounted under SceneMgr anchor
+/// nodes.
+/// </summary>
+public class PanelMgr
+{
+    private static PanelMgr _instance; 
+
+    //记录当前新打开的界面
+    private GameObject _current;
+    //存储所有打开的显示面板
+    private Dictionary<PanelType, PannelBase> _panels = new Dictionary<PanelType, PannelBase>();
+    //面板的父节点
+    private Transform _parent = null;
+    //手柄面板对象
+    public static ControlMenu mControllMenu = null;
+    public static ConfigMenu mConfigMenu = null;
+    //锁定面板
+    public PannelBase mLockPanel = null;
+
+    public static PanelMgr Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new PanelMgr();
+            }
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// Panels are deactivated, not destroyed; a deactivated lock panel stops being the lock.
+    /// </summary>
+    void DestroyPannel(PannelBase go)
+    {
+        go.gameObject.SetActive(false);
+
+        if(go == mLockPanel)
+        {
+            mLockPanel = null;
+        }
+      
+    }
+
+    /// <summary>
+    /// 显示指定界面
+    /// </summary>
+    /// <param name="name">界面名称</param>
+    public void OpenPannel(PanelType name, PanelShowStyle type,ArchorPos pos, params object[] ags)
+    {
+		// Opening a type that is already in _panels does nothing.
+		if (_panels.ContainsKey (name)) 
+		{
+			//此界面已经存在了
+			return;
+		}
+
+        // The enum name must match a component class deriving from PannelBase, since the type is
+        // resolved by that name.
+        string panelstr = name.ToString();
+        GameObject go = new GameObject(panelstr);
+
+        PannelBase panelgo;
+        panelgo = go.AddComponent(Type.GetType(panelstr)) as PannelBase;
+
+        // OnInit runs before ShowType and PannelType are assigned, so it cannot read them yet.
+        panelgo.OnInit(ags);
+        panelgo.ShowType = type;
+        panelgo.PannelType = name;
+
+        Transform parent = GetArchorTransform(pos);
+
+        // A new GameObject has zero local position and unit scale, so the panel sits exactly on
+        // the anchor before its tween starts.
+        Utils.MountToSomeObjWithoutPosChange(go.transform, parent);
+
+        _panels.Add(name, panelgo);
+        _current = go;
+        _current.SetActive(true);
+
+        StartShowPanel(panelgo, panelgo.ShowType, true);
+    }
+
+    /// <summary>
+    /// 关闭指定面板
+    /// </summary>
+    public void ClosePannel(PanelType name, PanelShowStyle type)
+    {
+        if (!_panels.ContainsKey(name))
+        {
+            return;
+        }
+
+        PannelBase go = _panels[name];
+        if (go)
+        {
+            // Removed from the table before the closing animation, so the same type can be opened
+            // again at once.
+            _panels.Remove(name);
+            StartShowPanel(go, type, false);
+        }
+    }
+
+    //开始显示界面，type显示类型,isOpen:是否打开
+    void StartShowPanel(PannelBase go, PanelShowStyle type, bool isOpen)
+    {
+        // None and any other unlisted style show or hide at once without a tween.
+        switch (type)
+        {
+            case PanelShowStyle.CenterScaleBigNomal: //中心放大
+                ShowCenterScaleBigNomal(go, isOpen);
+                break;
+            case PanelShowStyle.LeftToSlide:
+                ShowToSlider(go, isOpen, true);
+                break;
+            case PanelShowStyle.RightToSlide:
+                ShowToSlider(go, isOpen, false);
+                break;
+            case PanelShowStyle.DownToSlide:
+                ShowToDownUp(go, isOpen, true);
+                break;
+            case PanelShowStyle.UpToSlide:
+                ShowToDownUp(go, isOpen, false);
+                break;
+            default:    //正常显示
+                ShowNormal(go, isOpen);
+                break;
+        }
+    }
+
+    //正常显示界面
+    void ShowNormal(PannelBase go, bool isOpen)
+    {
+        if (isOpen)
+        {
+            go.gameObject.SetActive(true);
+        }
+        else
+        {
+            DestroyPannel(go);
+        }
+    }
+
+    //中心放大
+    void ShowCenterScaleBigNomal(PannelBase go, bool isOpen)
+    {
+        TweenScale tween = go.gameObject.GetComponent<TweenScale>();
+        if(tween == null)
+        {
+            tween = go.gameObject.AddComponent<TweenScale>();
+        }
+        tween.from = Vector3.zero;
+        tween.to = Vector3.one;
+        tween.duration = 0.2f;
+        // SetOnFinished replaces earlier callbacks, so a closing tween only runs the callback with
+        // isOpen false.
+        tween.SetOnFinished(() => 
+        {
+            if (isOpen)
+            {
+            }
+            else
+            {
+                DestroyPannel(go);
+            }
+        });
+
+        // Activated before playing so the reverse tween also runs when closing.
+        go.gameObject.SetActive(true);
+        if (isOpen)
+        {
+            tween.PlayForward();
+        }
+        else
+        {
+            // Closing runs the same tween backwards, from full scale to zero, then the finish
+            // callback deactivates the panel.
+            tween.PlayReverse();
+        }
+    }
+
+    //推入显示
+    void ShowToSlider(PannelBase go, bool isOpen, bool isLeft)
+    {
+        TweenPosition tween = go.gameObject.GetComponent<TweenPosition>();
+        if (tween == null)
+        {
+            tween = go.gameObject.AddComponent<TweenPosition>();
+        }
+        // Starts 700 units left or right of the anchor; the tween ends at local (1,1,1).
+        tween.from = isLeft? new Vector3(-700,0,0):new Vector3(700, 0, 0);
+        tween.to = Vector3.one;
+        tween.duration = 0.2f;
+        tween.SetOnFinished(() =>
+        {
+            if (isOpen)
+            {
+            }
+            else
+            {
+                DestroyPannel(go);
+            }
+        });
+
+        go.gameObject.SetActive(true);
+        if (isOpen)
+        {
+            tween.PlayForward();
+        }
+        else
+        {
+            tween.PlayReverse();
+        }
+    }
+
+
+    //向上向下显示
+    void ShowToDownUp(PannelBase go, bool isOpen, bool isDown)
+    {
+        TweenPosition tween = go.gameObject.GetComponent<TweenPosition>();
+        if (tween == null)
+        {
+            tween = go.gameObject.AddComponent<TweenPosition>();
+        }
+        // Starts 400 units below for DownToSlide or above for UpToSlide.
+        tween.from = isDown ? new Vector3(0,-400,0): new Vector3(0, 400, 0);
+        tween.to = Vector3.one;
+        tween.duration = 0.2f;
+        tween.SetOnFinished(() =>
+        {
+            if (isOpen)
+            {
+            }
+            else
+            {
+                DestroyPannel(go);
+            }
+        });
+
+        go.gameObject.SetActive(true);
+        if (isOpen)
+        {
+            tween.PlayForward();
+        }
+        else
+        {
+            tween.PlayReverse();
+        }
+    }
+
+    /// <summary>
+    /// Returns the anchor cached by SceneMgr.Start; an unlisted value gives null, which mounts the
+    /// panel at the scene root.
+    /// </summary>
+    private Transform GetArchorTransform(ArchorPos pos)
+    {
+        Transform parent = null;
+        switch (pos)
+        {
+            case ArchorPos.TopLeft:
+                parent = SceneMgr.mTopLeft;
+                break;
+            case ArchorPos.CenterLeft:
+                parent = SceneMgr.mCenterLeft;
+                break;
+            case ArchorPos.BottomLeft:
+                parent = SceneMgr.mBottomLeft;
+                break;
+            case ArchorPos.TopCenter:
+                parent = SceneMgr.mTopCenter;
+                break;
+            case ArchorPos.Center:
+                parent = SceneMgr.mCenter;
+                break;
+            case ArchorPos.BottomCenter:
+                parent = SceneMgr.mBottomCenter;
+                break;
+            case ArchorPos.TopRight:
+                parent = SceneMgr.mTopRight;
+                break;
+            case ArchorPos.CenterRight:
+                parent = SceneMgr.mCenterRight;
+                break;
+            case ArchorPos.BottomRight:
+                parent = SceneMgr.mBottomRight;
+                break;
+        }
+
+        return parent;
+    }
+}
