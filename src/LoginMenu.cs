@@ -1,12 +1,18 @@
 using UnityEngine;
 
-public class LoginMenu : MonoBehaviour
+public class LoginMenu : SceneBase
 {
     UIInput _inputAcc = null;
     UIInput _inputPwd = null;
 
 
-	void Start ()
+    protected override void OnInitSkin()
+    {
+        MainSkinPath = "Perfabs/Login";
+        base.OnInitSkin();
+    }
+
+	protected override void OnInitSkinDone ()
     {
         // Published first so TransMenu can hide this menu once the loading screen starts.
         SceneMgr.mLoginMenu = this;
@@ -26,7 +32,7 @@ public class LoginMenu : MonoBehaviour
         }
 	}
 
-    private void OnBtnClick(GameObject obj)
+    protected override void OnBtnClick(GameObject obj)
     {
         if (obj.name == "loginbtn")
         {
@@ -37,7 +43,7 @@ public class LoginMenu : MonoBehaviour
     void ClickLogin()
     {
         Debug.Log(string.Format("acc:{0}",_inputAcc.value));
-        // Argument 1 makes the loading screen open the battle instead of the main menu.
-        SceneMgr.Instance.ReplaceScene(SceneType.TransMenu, 1);
+        // Argument 0 makes the loading screen open the main menu.
+        SceneMgr.Instance.ReplaceScene(SceneType.TransMenu, 0);
     }
 }
