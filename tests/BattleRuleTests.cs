@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Calls the game's classes in-process, in the stand-in's one static world.
+public class BattleRuleTests
+{
+    class Listener : INotifier
+    {
+        public string name;
+        public List<string> log;
+        public Action received;
+
+        public void OnReceive(uint nIdx, params object[] param)
+        {
+            log.Add(name + param[0]);
+            if (received != null) received();
+        }
+    }
+
+    [Fact]
+    public void EveryListenerOfAnIdReceivesAndUnregisteringRemovesOneEvenWhileNotified()
+    {
+        List<string> log = new List<string>();
+        Listener a = new Listener { name = "a", log = log }, b = new Listener { name = "b", log = log }, c = new Listener { name = "c", log = log };
+        a.received = () => NotifierMgr.Instance.UnRegisterNotifer(100u, a);
+        NotifierMgr.Instance.RegisterNotifier(100u, a);
+        NotifierMgr.Instance.RegisterNotifier(100u, b);
+        NotifierMgr.Instance.RegisterNotifier(100u, c);
+        NotifierMgr.Instance.RegisterNotifier(101u, c);
+
+        NotifierMgr.Instance.RequestNotifier(100u, 1);
+        NotifierMgr.Instance.RequestNotifier(100u, 2);
+        NotifierMgr.Instance.UnRegisterNotifer(100u, b);
+        NotifierMgr.Instance.RequestNotifier(100u, 3);
+
+        Assert.Equal(new[] { "a1", "b1", "c1", "b2", "c2", "c3" }, log);
+    }
+
+    [Fact]
+    public void HurtIsClampedToTheHpLeft()
+    {
+        GameObject go = new GameObject("Fighter");
+        go.SetActive(false);
+        MapPlayer fighter = go.AddComponent<MapPlayer>();
+
+        float damage = 700;
+        fighter.Hurt(ref damage);
+        Assert.Equal(700, damage);
+        damage = 500;
+        fighter.Hurt(ref damage);
+        Assert.Equal(300, damage);
+        Assert.Equal(0, fighter.mObjParam.mHp);
+    }
+
+    [Fact]
+    public void TheEndDialogNamesTheSideThatIsLeft()
+    {
+        NpcController npc = new GameObject("Battle").AddComponent<NpcController>();
+        Player.Frame();
+        GameObject go = new GameObject("Fighters");
+        go.SetActive(false);
+        MapObj hero = go.AddComponent<MapPlayer>(), foe = go.AddComponent<MapEnemy>();
+
+        Assert.Equal("[aa00cc]正义[-]获得战斗的胜利，是否播放战斗记录？", EndText(() => npc._tempplayers.Add((MapPlayer)hero), hero));
+        Assert.Equal("[0099cc]邪恶[-]获得战斗的胜利，是否播放战斗记录？", EndText(() => npc._tempenemys.Add((MapEnemy)foe), foe));
+    }
+
+    // Starts a battle with one side left and ends an attack on that side's fighter.
+    static string EndText(Action leaveOneSide, MapObj target)
+    {
+        NotifierMgr.Instance.RequestNotifier(Notifier.STARTBATTLE);
+        leaveOneSide();
+        NotifierMgr.Instance.RequestNotifier(Notifier.MAPOBJ_ATTACKEND, null, 0u, new List<MapObj> { target });
+        PanelTests.Wait(0.1f);
+        string text = PanelMgr.mConfigMenu.mTip.text;
+        PanelMgr.Instance.ClosePannel(PanelType.ConfigMenu, PanelShowStyle.CenterScaleBigNomal);
+        PanelTests.Wait(0.3f);
+        return text;
+    }
+}
