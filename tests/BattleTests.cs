@@ -41,7 +41,14 @@ public class BattleTests
             float[] hps = screens.Take(end + 1).Select(s => Bars(s).TryGetValue(fighter, out float hp) ? hp : -1).ToArray();
             for (int i = 1; i < hps.Length; i++) Assert.True(hps[i] <= hps[i - 1], fighter + " never heals nor comes back");
         }
-        Assert.All(Regex.Matches(string.Join("", screens), "hurt position=.* text=\"(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)), d => Assert.InRange(d, 1, 1000));
+        MatchCollection hurts = Regex.Matches(string.Join("", screens), "hurt position=([-0-9.]+),([-0-9.]+),0 text=\"(\\d+)\"");
+        Assert.NotEmpty(hurts);
+        foreach (Match hurt in hurts)
+        {
+            Assert.InRange(float.Parse(hurt.Groups[1].Value), -30, 30);
+            Assert.InRange(float.Parse(hurt.Groups[2].Value), -50, 60);
+            Assert.InRange(int.Parse(hurt.Groups[3].Value), 0, 1000);
+        }
         bool playersLeft = Bars(screens[end]).Keys.Any(k => k.StartsWith("Hero"));
         Assert.NotEqual(playersLeft, Bars(screens[end]).Keys.Any(k => k.StartsWith("Foe")));
         Assert.Contains("tip text=\"" + (playersLeft ? PlayersWon : EnemiesWon) + "\"", screens[end]);
