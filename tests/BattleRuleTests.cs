@@ -65,6 +65,30 @@ public class BattleRuleTests
 
         Assert.Equal("[aa00cc]正义[-]获得战斗的胜利，是否播放战斗记录？", EndText(() => npc._tempplayers.Add((MapPlayer)hero), hero));
         Assert.Equal("[0099cc]邪恶[-]获得战斗的胜利，是否播放战斗记录？", EndText(() => npc._tempenemys.Add((MapEnemy)foe), foe));
+        npc._tempenemys.Clear();
+    }
+
+    [Fact]
+    public void SpeedClicksAreIgnoredWhileTheDialogHoldsTheLock()
+    {
+        List<string> log = new List<string>();
+        NotifierMgr.Instance.RegisterNotifier(Notifier.CHANGESPEED, new Listener { name = "speed", log = log });
+        PanelMgr.Instance.OpenPannel(PanelType.ControlMenu, PanelShowStyle.None, ArchorPos.BottomCenter);
+        PanelMgr.Instance.OpenPannel(PanelType.ConfigMenu, PanelShowStyle.None, ArchorPos.Center, 1, "tip");
+        Player.Frame();
+
+        ClickControl("4");
+        PanelMgr.Instance.ClosePannel(PanelType.ConfigMenu, PanelShowStyle.None);
+        ClickControl("2");
+        PanelMgr.Instance.ClosePannel(PanelType.ControlMenu, PanelShowStyle.None);
+
+        Assert.Equal(new[] { "speed2" }, log);
+    }
+
+    static void ClickControl(string name)
+    {
+        GameObject button = PanelMgr.mControllMenu.transform.Find("Control/" + name).gameObject;
+        button.GetComponent<UIEventListener>().onClick(button);
     }
 
     // Starts a battle with one side left and ends an attack on that side's fighter.
