@@ -35,11 +35,11 @@ public class PanelMgr
     }
 
     /// <summary>
-    /// Panels are deactivated, not destroyed; a deactivated lock panel stops being the lock.
+    /// A destroyed lock panel stops being the lock.
     /// </summary>
     void DestroyPannel(PannelBase go)
     {
-        go.gameObject.SetActive(false);
+        GameObject.Destroy(go.gameObject);
 
         if(go == mLockPanel)
         {
@@ -180,7 +180,7 @@ public class PanelMgr
         else
         {
             // Closing runs the same tween backwards, from full scale to zero, then the finish
-            // callback deactivates the panel.
+            // callback destroys the panel.
             tween.PlayReverse();
         }
     }

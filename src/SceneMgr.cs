@@ -113,8 +113,8 @@ public class SceneMgr : MonoBehaviour
 
         if (_current != null)
         {
-            // The previous scene is only deactivated, never destroyed.
-            _current.SetActive(false);
+            // The previous scene is destroyed; ReturnLastScene creates it anew.
+            GameObject.Destroy(_current);
         }
 
         _current = sceneObj;

@@ -13,9 +13,10 @@ namespace UnityEngine
     public class Object
     {
         string mName;
+        internal bool destroyed;
         public virtual string name { get { return mName; } set { mName = value; } }
 
-        public static implicit operator bool(Object o) { return o != null; }
+        public static implicit operator bool(Object o) { return o != null && !o.destroyed; }
 
         public static Object Instantiate(Object original)
         {
@@ -24,6 +25,16 @@ namespace UnityEngine
         }
 
         public static void DontDestroyOnLoad(Object target) { }
+
+        // A destroyed game object leaves the world with its components and children; they test false.
+        public static void Destroy(Object obj)
+        {
+            GameObject go = obj as GameObject;
+            if (!go) return;
+            go.SetActive(false);
+            go.transform.Hang(null);
+            go.Forget();
+        }
     }
 
     public sealed class GameObject : Object
@@ -192,6 +203,18 @@ namespace UnityEngine
         {
             Object o = value as Object;
             return o != null && map.ContainsKey(o) ? map[o] : value;
+        }
+
+        internal void Forget()
+        {
+            destroyed = true;
+            all.Remove(this);
+            foreach (Component c in components)
+            {
+                c.destroyed = true;
+                Behaviour.all.Remove(c as Behaviour);
+            }
+            foreach (Transform child in transform) child.gameObject.Forget();
         }
 
         void Register()

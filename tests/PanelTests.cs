@@ -44,6 +44,7 @@ public class PanelTests
             Wait(0.2f);
             Assert.Equal(style.Value[2], Place(panel));
             Assert.False(panel.activeInHierarchy);
+            Assert.DoesNotContain(panel, Player.objects);
         }
     }
 
@@ -81,6 +82,7 @@ public class PanelTests
         Player.Frame();
 
         Assert.False(mail.activeInHierarchy);
+        Assert.DoesNotContain(mail, Player.objects);
         Assert.True(Last("MainMenu").activeInHierarchy);
         Assert.NotNull(Last("MainMenu").transform.Find("SceneMain"));
         Assert.Throws<ArgumentOutOfRangeException>(() => SceneMgr.Instance.ReturnLastScene());
