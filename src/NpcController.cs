@@ -215,7 +215,6 @@ public class NpcController : MonoBehaviour , INotifier
                     objb = _tempplayers[nrandom];
                     // Damage is rolled between 100 and 1000.
                     nDamage = Random.Range(100f, 1000f);
-                    Attack(objb, nDamage);
                 }
                 else if (obja.GetMapType() == MAPOBJTYPE.MAPOBJTYPE_PLAYER)
                 {

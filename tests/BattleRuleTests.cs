@@ -10,11 +10,12 @@ public class BattleRuleTests
     {
         public string name;
         public List<string> log;
+        public int arg;
         public Action received;
 
         public void OnReceive(uint nIdx, params object[] param)
         {
-            log.Add(name + param[0]);
+            log.Add(name + param[arg]);
             if (received != null) received();
         }
     }
@@ -66,6 +67,26 @@ public class BattleRuleTests
         Assert.Equal("[aa00cc]正义[-]获得战斗的胜利，是否播放战斗记录？", EndText(() => npc._tempplayers.Add((MapPlayer)hero), hero));
         Assert.Equal("[0099cc]邪恶[-]获得战斗的胜利，是否播放战斗记录？", EndText(() => npc._tempenemys.Add((MapEnemy)foe), foe));
         npc._tempenemys.Clear();
+        NotifierMgr.Instance.UnRegisterNotifer(Notifier.MAPOBJ_ATTACKEND, npc);
+    }
+
+    [Fact]
+    public void EachTurnSwitchesItsFighterIntoTheAttackOnce()
+    {
+        List<string> log = new List<string>();
+        Listener ends = new Listener { name = "to", log = log, arg = 1 };
+        NotifierMgr.Instance.RegisterNotifier(Notifier.MAPOBJ_ATTACKEND, ends);
+        GameObject ui = new GameObject("UI Root");
+        new GameObject("Camera").AddComponent<Camera>().transform.parent = ui.transform;
+        new GameObject("Allproperty").transform.parent = ui.transform;
+        GameObject root = ResMgr.GetInstance().CreateGameObject("Perfabs/3DRoot", true);
+
+        // Hero1, Hero2, then an enemy, each going back to idle.
+        PanelTests.Wait(7.5f);
+        GameObject.Destroy(root);
+        GameObject.Destroy(ui);
+        NotifierMgr.Instance.UnRegisterNotifer(Notifier.MAPOBJ_ATTACKEND, ends);
+        Assert.Equal(new[] { "to1", "to1", "to1" }, log.GetRange(0, 3));
     }
 
     [Fact]
