@@ -55,7 +55,7 @@ public class MapObjOthers : MonoBehaviour
         if (visualAngle < mainCamera.fieldOfView)
         {
             NGUITools.SetActive(hurtItem.gameObject, true);
-            float dis = Vector3.Distance(transform.position, mainCamera.transform.forward);
+            float dis = Vector3.Distance(transform.position, mainCamera.transform.position);
             hurtItem.transform.localScale = Vector3.one;
             hurtItem.transform.position = WorldToScreenPosition(transform.position);
             // Depth is the negated distance, so nearer bars are drawn over farther ones.

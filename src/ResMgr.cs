@@ -76,7 +76,7 @@ public class ResMgr :MonoBehaviour
     {
         GameObject prefab = LoadRes<GameObject>(path, cache);
 
-        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+        GameObject go = prefab == null ? null : GameObject.Instantiate(prefab) as GameObject;
 
         if (go == null)
         {
