@@ -27,7 +27,7 @@ public class ConfigMenu : PannelBase
         base.OnInitSkinDone();
 
         mTip = Utils.GetChild(transform, "tip").GetComponent<UILabel>();
-        // _args[0] picks the action: 0 quits, any other value requests notifier 4; _args[1] is the
+        // _args[0] picks the action: 0 quits, any other value requests the replay; _args[1] is the
         // tip text.
         mType = (int)_args[0];
         if (mTip)
@@ -46,7 +46,7 @@ public class ConfigMenu : PannelBase
             }
             else
             {
-                NotifierMgr.Instance.RequestNotifier(4u);
+                NotifierMgr.Instance.RequestNotifier(Notifier.REPLAY);
             }
 
             PanelMgr.Instance.ClosePannel(PanelType.ConfigMenu, PanelShowStyle.CenterScaleBigNomal);

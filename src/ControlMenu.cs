@@ -15,7 +15,7 @@ public class ControlMenu : PannelBase, INotifier
         if (SceneMgr.mLoginMenu)
             SceneMgr.mLoginMenu.gameObject.SetActive(false);
 
-        NotifierMgr.Instance.RegisterNotifier(6u, this);
+        NotifierMgr.Instance.RegisterNotifier(Notifier.CHANGEICON, this);
     }
 
     protected override void OnInitSkin()
@@ -36,22 +36,22 @@ public class ControlMenu : PannelBase, INotifier
         // While another panel holds the lock, such as ConfigMenu, clicks here are ignored.
         if(PanelMgr.Instance.mLockPanel && this!= PanelMgr.Instance.mLockPanel) return ;
         base.OnBtnClick(obj);
-        // Button names map to speed: notifier 3 carries the multiplier 1, 2 or 4.
+        // Button names map to speed: CHANGESPEED carries the multiplier 1, 2 or 4.
         if (obj.name.Equals("1"))
         {
-            NotifierMgr.Instance.RequestNotifier(3u, 1.0f);
+            NotifierMgr.Instance.RequestNotifier(Notifier.CHANGESPEED, 1.0f);
         }
         else if (obj.name.Equals("2"))
         {
-            NotifierMgr.Instance.RequestNotifier(3u, 2.0f);
+            NotifierMgr.Instance.RequestNotifier(Notifier.CHANGESPEED, 2.0f);
         }
         else if (obj.name.Equals("4"))
         {
-            NotifierMgr.Instance.RequestNotifier(3u, 4.0f);
+            NotifierMgr.Instance.RequestNotifier(Notifier.CHANGESPEED, 4.0f);
         }
         else if (obj.name.Equals("start"))
         {
-            NotifierMgr.Instance.RequestNotifier(5u) ;
+            NotifierMgr.Instance.RequestNotifier(Notifier.STARTBATTLE) ;
         }
     }
 
@@ -62,12 +62,12 @@ public class ControlMenu : PannelBase, INotifier
     {
         switch ( nIdx )
         {
-            case 3u:
+            case Notifier.REPLAYSHOW:
                 bool isStop = (bool)param[0];
                 mAgain.gameObject.SetActive( isStop );
                 break;
 
-            case 6u:
+            case Notifier.CHANGEICON:
                 bool isShow = (bool)param[0];
                 // mStart is only found in OnInitSkinDone, so it may still be null here.
                 if(mStart)
