@@ -164,11 +164,11 @@ public class NpcController : MonoBehaviour , INotifier
             return;
         foreach (MapPlayer obj in _tempplayers)
         {
-            obj.mAnimator.speed = (speed);
+            obj.mAnimator.speed = speed;
         }
         foreach (MapEnemy obj in _tempenemys)
         {
-            obj.mAnimator.speed = (speed);
+            obj.mAnimator.speed = speed;
         }
         SpeedMgr.Instance.Speed = speed;
     }
@@ -187,17 +187,11 @@ public class NpcController : MonoBehaviour , INotifier
                     {
                         // In replay, damage and target come from the record instead of being
                         // rolled again, so the fight plays out the same.
-                        int nhurter = detail.nHurter;
-                        MapObj objb = _players[nhurter];
-                        float nDamage = detail.nDamage;
-                        Attack(objb, nDamage);
+                        Attack(_players[detail.nHurter], detail.nDamage);
                     }
                     else if (obja.GetMapType() == MAPOBJTYPE.MAPOBJTYPE_PLAYER)
                     {
-                        int nhurter = detail.nHurter;
-                        MapObj objb = _enemys[nhurter];
-                        float nDamage = detail.nDamage;
-                        Attack(objb, nDamage);
+                        Attack(_enemys[detail.nHurter], detail.nDamage);
                     }
                 }
             }
@@ -313,8 +307,7 @@ public class NpcController : MonoBehaviour , INotifier
                 break;
             case Notifier.CHANGESPEED:
                 {
-                    float nspeed = (float)param[0];
-                    ChangeSpeed(nspeed);
+                    ChangeSpeed((float)param[0]);
                 }
                 break;
             case Notifier.MAPOBJ_ATTACKEND:
@@ -323,7 +316,7 @@ public class NpcController : MonoBehaviour , INotifier
                     uint statenext = (uint)param[1];
                     // Only the head's return to idle advances the queue; the live attacker goes to
                     // the back for round-robin order.
-                    if (curobj != null && curobj == (attacklist[0]) && statenext == (uint)State.MAPOBJ_STATE_IDLE)
+                    if (curobj != null && curobj == attacklist[0] && statenext == (uint)State.MAPOBJ_STATE_IDLE)
                     {
                         this.attacklist.RemoveAt(0);
                         if (!this._replay)

@@ -66,8 +66,7 @@ public class PanelMgr
         string panelstr = name.ToString();
         GameObject go = new GameObject(panelstr);
 
-        PannelBase panelgo;
-        panelgo = go.AddComponent(Type.GetType(panelstr)) as PannelBase;
+        PannelBase panelgo = go.AddComponent(Type.GetType(panelstr)) as PannelBase;
 
         // OnInit runs before ShowType and PannelType are assigned, so it cannot read them yet.
         panelgo.OnInit(ags);

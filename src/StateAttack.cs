@@ -25,7 +25,6 @@ public class StateAttack : StateBase
         targetPos.y = this.mMapObj.enemyList[0].transform.position.y;
         targetPos.z = this.mMapObj.enemyList[0].transform.position.z;
         float enemyx = this.mMapObj.enemyList[0].gameObject.GetComponentInChildren<Renderer>().bounds.size.x;
-        float selfx = this.mMapObj.gameObject.GetComponentInChildren<Renderer>().bounds.size.x;
         if (this.mMapObj.GetMapType() == MAPOBJTYPE.MAPOBJTYPE_PLAYER)
         {
             // Players stop at the enemy's left edge and enemies at the player's right edge, using
