@@ -37,11 +37,11 @@ public class PanelMgr
     /// <summary>
     /// A destroyed lock panel stops being the lock.
     /// </summary>
-    void DestroyPannel(PannelBase go)
+    void DestroyPannel(PannelBase panel)
     {
-        GameObject.Destroy(go.gameObject);
+        GameObject.Destroy(panel.gameObject);
 
-        if(go == mLockPanel)
+        if(panel == mLockPanel)
         {
             mLockPanel = null;
         }
@@ -66,12 +66,12 @@ public class PanelMgr
         string panelstr = name.ToString();
         GameObject go = new GameObject(panelstr);
 
-        PannelBase panelgo = go.AddComponent(Type.GetType(panelstr)) as PannelBase;
+        PannelBase panel = go.AddComponent(Type.GetType(panelstr)) as PannelBase;
 
         // OnInit runs before ShowType and PannelType are assigned, so it cannot read them yet.
-        panelgo.OnInit(ags);
-        panelgo.ShowType = type;
-        panelgo.PannelType = name;
+        panel.OnInit(ags);
+        panel.ShowType = type;
+        panel.PannelType = name;
 
         Transform parent = GetArchorTransform(pos);
 
@@ -79,11 +79,11 @@ public class PanelMgr
         // the anchor before its tween starts.
         Utils.MountToSomeObjWithoutPosChange(go.transform, parent);
 
-        _panels.Add(name, panelgo);
+        _panels.Add(name, panel);
         _current = go;
         _current.SetActive(true);
 
-        StartShowPanel(panelgo, panelgo.ShowType, true);
+        StartShowPanel(panel, panel.ShowType, true);
     }
 
     /// <summary>
@@ -96,63 +96,63 @@ public class PanelMgr
             return;
         }
 
-        PannelBase go = _panels[name];
-        if (go)
+        PannelBase panel = _panels[name];
+        if (panel)
         {
             // Removed from the table before the closing animation, so the same type can be opened
             // again at once.
             _panels.Remove(name);
-            StartShowPanel(go, type, false);
+            StartShowPanel(panel, type, false);
         }
     }
 
     //开始显示界面，type显示类型,isOpen:是否打开
-    void StartShowPanel(PannelBase go, PanelShowStyle type, bool isOpen)
+    void StartShowPanel(PannelBase panel, PanelShowStyle type, bool isOpen)
     {
         // None and any other unlisted style show or hide at once without a tween.
         switch (type)
         {
             case PanelShowStyle.CenterScaleBigNomal: //中心放大
-                ShowCenterScaleBigNomal(go, isOpen);
+                ShowCenterScaleBigNomal(panel, isOpen);
                 break;
             case PanelShowStyle.LeftToSlide:
-                ShowToSlider(go, isOpen, true);
+                ShowToSlider(panel, isOpen, true);
                 break;
             case PanelShowStyle.RightToSlide:
-                ShowToSlider(go, isOpen, false);
+                ShowToSlider(panel, isOpen, false);
                 break;
             case PanelShowStyle.DownToSlide:
-                ShowToDownUp(go, isOpen, true);
+                ShowToDownUp(panel, isOpen, true);
                 break;
             case PanelShowStyle.UpToSlide:
-                ShowToDownUp(go, isOpen, false);
+                ShowToDownUp(panel, isOpen, false);
                 break;
             default:    //正常显示
-                ShowNormal(go, isOpen);
+                ShowNormal(panel, isOpen);
                 break;
         }
     }
 
     //正常显示界面
-    void ShowNormal(PannelBase go, bool isOpen)
+    void ShowNormal(PannelBase panel, bool isOpen)
     {
         if (isOpen)
         {
-            go.gameObject.SetActive(true);
+            panel.gameObject.SetActive(true);
         }
         else
         {
-            DestroyPannel(go);
+            DestroyPannel(panel);
         }
     }
 
     //中心放大
-    void ShowCenterScaleBigNomal(PannelBase go, bool isOpen)
+    void ShowCenterScaleBigNomal(PannelBase panel, bool isOpen)
     {
-        TweenScale tween = go.gameObject.GetComponent<TweenScale>();
+        TweenScale tween = panel.gameObject.GetComponent<TweenScale>();
         if(tween == null)
         {
-            tween = go.gameObject.AddComponent<TweenScale>();
+            tween = panel.gameObject.AddComponent<TweenScale>();
         }
         tween.from = Vector3.zero;
         tween.to = Vector3.one;
@@ -166,12 +166,12 @@ public class PanelMgr
             }
             else
             {
-                DestroyPannel(go);
+                DestroyPannel(panel);
             }
         });
 
         // Activated before playing so the reverse tween also runs when closing.
-        go.gameObject.SetActive(true);
+        panel.gameObject.SetActive(true);
         if (isOpen)
         {
             tween.PlayForward();
@@ -185,12 +185,12 @@ public class PanelMgr
     }
 
     //推入显示
-    void ShowToSlider(PannelBase go, bool isOpen, bool isLeft)
+    void ShowToSlider(PannelBase panel, bool isOpen, bool isLeft)
     {
-        TweenPosition tween = go.gameObject.GetComponent<TweenPosition>();
+        TweenPosition tween = panel.gameObject.GetComponent<TweenPosition>();
         if (tween == null)
         {
-            tween = go.gameObject.AddComponent<TweenPosition>();
+            tween = panel.gameObject.AddComponent<TweenPosition>();
         }
         // Starts 700 units left or right of the anchor; the tween ends at local (1,1,1).
         tween.from = isLeft? new Vector3(-700,0,0):new Vector3(700, 0, 0);
@@ -203,11 +203,11 @@ public class PanelMgr
             }
             else
             {
-                DestroyPannel(go);
+                DestroyPannel(panel);
             }
         });
 
-        go.gameObject.SetActive(true);
+        panel.gameObject.SetActive(true);
         if (isOpen)
         {
             tween.PlayForward();
@@ -220,12 +220,12 @@ public class PanelMgr
 
 
     //向上向下显示
-    void ShowToDownUp(PannelBase go, bool isOpen, bool isDown)
+    void ShowToDownUp(PannelBase panel, bool isOpen, bool isDown)
     {
-        TweenPosition tween = go.gameObject.GetComponent<TweenPosition>();
+        TweenPosition tween = panel.gameObject.GetComponent<TweenPosition>();
         if (tween == null)
         {
-            tween = go.gameObject.AddComponent<TweenPosition>();
+            tween = panel.gameObject.AddComponent<TweenPosition>();
         }
         // Starts 400 units below for DownToSlide or above for UpToSlide.
         tween.from = isDown ? new Vector3(0,-400,0): new Vector3(0, 400, 0);
@@ -238,11 +238,11 @@ public class PanelMgr
             }
             else
             {
-                DestroyPannel(go);
+                DestroyPannel(panel);
             }
         });
 
-        go.gameObject.SetActive(true);
+        panel.gameObject.SetActive(true);
         if (isOpen)
         {
             tween.PlayForward();
